@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+namespace Ads
+{
+    /// <summary>
+    /// An empty component that adds no behaviour to its object.
+    /// </summary>
+    public class IPhoneXUIPos : MonoBehaviour
+    {
+ 
+        public IPhoneXUIPos()
+        {
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Income : MonoBehaviour
+{
+    public Text textCoins;
+    public static Income I;
+
+    /// <summary>
+    /// Updates the total, display and save in one call.
+    /// </summary>
+    public void ChangeCoins(double coins)
+    {
+        GameManager.GM.coins += coins;
+        OutputProcessing();
+        SaveManager.SM.Save();
+
+        // Coins added in the first three seconds after the scene loads are not counted as Earned.
+        if (Time.timeSinceLevelLoad > 3)
+            Statistics.StatisticsManager.Instance.Increase("Earned", coins);
+    }
+
+    public void OutputProcessing()
+    {
+        double temp = GameManager.GM.coins;
+        textCoins.text = NumberSystem.OutputTwoNumbers(temp);
+
+        StatisticsScreen.In.UpdateData();
+
+        UpdateData.UD.CheckAvailableUpdate();
+    }
+
+}

@@ -1,0 +1,32 @@
+namespace LitJson.Extensions
+{
+	/// <summary>
+	/// Shorthands that write a property name followed by its value in one call.
+	/// </summary>
+	public static class Extensions
+	{
+		public static void WriteProperty(this JsonWriter w, string name, long value)
+		{
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+
+		public static void WriteProperty(this JsonWriter w, string name, string value)
+		{
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+
+		public static void WriteProperty(this JsonWriter w, string name, bool value)
+		{
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+
+		public static void WriteProperty(this JsonWriter w, string name, double value)
+		{
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+	}
+}
