@@ -3,16 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum BoosterType
-{
-	Booster_TruckDeliveryTime,
-	Booster_CashProduction,
-	Booster_Gold,
-	Booster_Frenzy,
-	Booster_Monster,
-	Booster_Basketball
-}
-
 public class BoostersManager : MonoBehaviour
 {
 	public static BoostersManager In;
@@ -32,7 +22,7 @@ public class BoostersManager : MonoBehaviour
 		int index = 0;
 		// Walks the enum upward from its first member until a value is undefined. Members need
 		// consecutive values from 0, and buttonsBoosters needs one entry per member in enum order,
-		// six here.
+		// four here.
 		while(Enum.IsDefined(typeof(BoosterType), (int)type))
 		{
 			objectsBoosters.Add(type.ToString(), buttonsBoosters[index]);

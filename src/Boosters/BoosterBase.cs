@@ -31,8 +31,8 @@ namespace Boosters
 
 		/// <summary>
 		/// Hides the button, re-enables BoostersManager so its countdown resumes, and advances to
-		/// the next type. Past the last type it wraps and reshuffles; with six types, index 5 goes
-		/// to 6, which becomes 0.
+		/// the next type. Past the last type it wraps and reshuffles; with four types, index 3 goes
+		/// to 4, which becomes 0.
 		/// </summary>
 		private void BoosterFinish()
 		{
