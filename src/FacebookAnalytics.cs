@@ -2,7 +2,8 @@ using UnityEngine;
 using Facebook.Unity;
 
 /// <summary>
-/// Sets a static Instance in Awake; its callbacks and SendEvent have empty bodies.
+/// Sets a static Instance and initialises the Facebook SDK in Awake; SendEvent logs each event to
+/// Facebook.
 /// </summary>
 public class FacebookAnalytics : MonoBehaviour
 {
@@ -15,15 +16,19 @@ public class FacebookAnalytics : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+		FB.Init(OnInitCallback);
 	}
 
 	void OnApplicationPause(bool pauseStatus)
 	{}
 
 	void OnInitCallback()
-	{}
+	{
+		FB.ActivateApp();
+	}
 
 	public void SendEvent(string eventName)
 	{
+		FB.LogAppEvent(eventName);
 	}
 }

@@ -16,6 +16,7 @@ public class Settings : MonoBehaviour
     [SerializeField] private Text versionText;
     [SerializeField] private MyNotificationsManager notificationsManager;
     [SerializeField] private GameObject notificationCheckbox;
+    [SerializeField] private string email;
 
     private bool musicOn;
     private bool soundOn;
@@ -118,6 +119,10 @@ public class Settings : MonoBehaviour
 
     public void SendEmail()
     {
+        string subject = MyEscapeURL("Feedback");
+        string body = MyEscapeURL("Version: " + versionText.text);
+        Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
+        AnalyticsManager.In.SendEvent(AnalyticsEvent.SendEmail);
     }
 
     private string MyEscapeURL(string url)

@@ -82,5 +82,6 @@ public class Share : MonoBehaviour
 
     public void OnClick_Close()
     {
+        sharePanel.SetActive(false);
     }
 }

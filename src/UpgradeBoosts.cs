@@ -30,7 +30,7 @@ public class UpgradeBoosts : MonoBehaviour
         }
         else
         {
-            barExp.fillAmount = (float)((currentLvlUpdate) / upLvlUpdateBoosts[index]);
+            barExp.fillAmount = (float)currentLvlUpdate / upLvlUpdateBoosts[index];
             textLvlUpdateBoost.text = "LVL " + upLvlUpdateBoosts[index];
         }
     }

@@ -24,6 +24,7 @@ namespace Quests
 
         private void Start()
         {
+            Init();
         }
 
         private void Init()
@@ -35,6 +36,8 @@ namespace Quests
 
         public void OnFloorUpgrade(int level, int stars)
         {
+            CheckQuestCompleted(level, stars);
+            UpdateView(level, stars);
         }
 
         private void SetQuest(int level, int stars)
