@@ -12,7 +12,7 @@ namespace Config{
 
 		[SerializeField] Text debugText;
 
-		string url = "https://configs.example/WorkersFactoryConfig.json";
+		[SerializeField] string url = "https://configs.example/WorkersFactoryConfig.json";
 
 
 		// Use this for initialization
