@@ -27,11 +27,14 @@ public static class Scene
 
     /// <summary>
     /// A new app start: forgets the previous scene and the game's statics, points the saved data at dataPath, builds the
-    /// scene and loads it. configUrl, when given, is where ConfigManager fetches its config.
+    /// scene and loads it. configUrl, when given, is where ConfigManager fetches its config; log, when given, takes what
+    /// the engine and the stand-ins print.
     /// </summary>
-    public static void Load(string dataPath, string configUrl = null)
+    public static void Load(string dataPath, string configUrl = null, TextWriter log = null)
     {
         EngineHost.Reset();
+        if (log != null)
+            EngineHost.Log = log;
         EngineHost.ResetStatics(typeof(GameManager).Assembly);
         EngineHost.SetPersistentDataPath(dataPath);
         EngineHost.SetScreen(1080, 1920);
