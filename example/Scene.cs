@@ -128,8 +128,7 @@ public static class Scene
 
         // Floors: rootFloors' children, floor 0 at the top next to the storage.
         var rootFloors = Obj("Floors", canvas).transform;
-        var lift = Obj("Lift", canvas);
-        Img(lift.transform, "Shaft");
+        var lift = Obj("Lift", canvas);   // its children are the boxes only: the lift button speeds up each child's WorkerBehavior
         lift.AddComponent<Image>();
         var liftClick = lift.AddComponent<VerticalAccelerationClick>();
         lift.AddComponent<Button>().onClick.AddListener(liftClick.UpSpeedBoxes);
@@ -273,7 +272,8 @@ public static class Scene
         CloseButton(ratePanel, interstitials);
 
         var settingsPanel = Panel("Settings");
-        var settings = settingsPanel.AddComponent<Settings>();
+        // Settings and the time boost run from the start (settings applied, boost time counted and saved), panel or not.
+        var settings = Obj("Settings", managers).AddComponent<Settings>();
         Sprite btnOn = Art(60, 60), btnOff = Art(60, 60);
         var notifications = Obj("Notifications", managers).AddComponent<MyNotificationsManager>();
         Set(settings, "musicImage", Btn(settingsPanel.transform, "Music", settings.OnClick_Music).GetComponent<Image>());
@@ -315,7 +315,8 @@ public static class Scene
             () => statisticsPanel.SetActive(true));
 
         var shopPanel = Panel("Shop");
-        var shop = shopPanel.AddComponent<ShopManager>();
+        // On an active object, so its Awake loads a saved purchase at start (the panel stays hidden until opened).
+        var shop = Obj("ShopManager", managers).AddComponent<ShopManager>();
         Set(shop, "permanentBoostersBuyButton", Btn(shopPanel.transform, "ButtonBuy", () => Billing.Purchase(ShopSku)).gameObject);
         Set(shop, "permanentBoosterPurchasedText", Txt(shopPanel.transform, "Purchased", "PURCHASED").gameObject);
         Set(shop, "statisticsScreen", statisticsScreen);
@@ -325,7 +326,7 @@ public static class Scene
         Btn(hud, "ShopButton", () => shopPanel.SetActive(true));
 
         var timeBoostPanel = Panel("TimeBoost");
-        var timeBoost = timeBoostPanel.AddComponent<TimeBoostOffline>();
+        var timeBoost = Obj("TimeBoostOffline", managers).AddComponent<TimeBoostOffline>();
         timeBoost.timeText = Txt(timeBoostPanel.transform, "Time", "");
         timeBoost.barTime = Img(timeBoostPanel.transform, "Bar", null, 0);
         timeBoost.buttonBoost = Btn(timeBoostPanel.transform, "ButtonBoost", timeBoost.UpSpeedBoost);
@@ -396,6 +397,7 @@ public static class Scene
         }
 
         gameManager.coins = 150;
+        gameManager.ChooseItemPanelPRO = true; // as the config's default, so a PRO save's profits are read back at start
         gameManager.profitBoost = 1;
         gameManager.speedBoost = 1;
         gameManager.speedUpClickCar = 1;
