@@ -21,9 +21,9 @@ public abstract class GameTest : IDisposable
 
     protected void Start(string configUrl = NoConfig)
     {
-        UnityEngine.Random.InitState(1);
         Scene.Load(Data, configUrl, Log);
-        EngineHost.Step();
+        UnityEngine.Random.InitState(1);
+        EngineHost.Run(0.1f); // the config coroutine applies its values (the PRO flag) in the first frames
     }
 
     /// <summary>A save as a previous run would leave it, written before the app starts.</summary>
@@ -48,8 +48,8 @@ public abstract class GameTest : IDisposable
             products += i + ",";
         var prefs = new (string, object)[]
         {
-            ("Coins", coins), ("Lvl", level), ("Exp", 0), ("OpenFloors", openFloors), ("Products", products),
-            ("OfflineEarningsOneSecond", 0), ("TutorialStep", (int)Tutorial.Step.FinishTutorial)
+            ("Coins", coins), ("Lvl", level), ("Exp", "0"), ("OpenFloors", openFloors), ("Products", products),
+            ("OfflineEarningsOneSecond", "0"), ("TutorialStep", (int)Tutorial.Step.FinishTutorial)
         };
         Saved(Concat(prefs, more));
         Start();

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using Facebook.Unity;
+using UnityEngine;
+using Xunit;
+
+public class ConfigAndTutorialTests : GameTest
+{
+    const string Reference = "NONE_REFERENCE_GROUP";
+
+    /// <summary>A config the test serves from a file under Data; its file:// URL.</summary>
+    string Serve(string json)
+    {
+        Directory.CreateDirectory(Data);
+        string path = Path.Combine(Data, "served-config.json");
+        File.WriteAllText(path, json);
+        return "file://" + path;
+    }
+
+    static Ads.Interstitials Ads => global::Ads.Interstitials.Instance;
+
+    [Fact]
+    public void ANewUserJoinsACohortByWeightAndGetsItReappliedOnTheNextStart()
+    {
+        Start(Serve("""
+            { "DefaultValues": { "interstitials_frequency": 400, "interstitials_first_time_delay": 100,
+                                 "interstitials_first_level_up": 5, "choose_item_panel_PRO_enabled": false },
+              "ABTests": [
+                { "id": "cohort_a", "CohortWeight": 5, "values": { "interstitials_frequency": 1 } },
+                { "id": "cohort_pro_panel", "CohortWeight": 10, "values": { "choose_item_panel_PRO_enabled": true } },
+                { "id": "cohort_c", "CohortWeight": 85, "values": { "interstitials_frequency": 3 } } ] }
+            """));
+        Wait(1);
+
+        // The fetched defaults, then the cohort's values over them: the seeded draw, 11.1 of 100, lies between the
+        // bounds 5 and 15, so the second cohort (an even split would give the first).
+        Assert.Equal(400, Ads.Frequency);
+        Assert.Equal(100, Ads.FirstTimeDelay);
+        Assert.Equal(5, Ads.FirstLevelUp);
+        Assert.True(GameManager.GM.ChooseItemPanelPRO);
+        Assert.Equal("cohort_pro_panel", PlayerPrefs.GetString("ABTEST"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ABTestCurrentCohort"));
+        Assert.Equal(Scene.Version + "cohort_pro_panel", Text("Canvas/HUD/Version"));
+        Assert.Contains("JoinABTestPanelcohort_pro_panel", FB.LoggedEvents);
+
+        // The next start fetches the shipped config (PRO off), where the same draw would join cohort_fast_interstitials.
+        Start(ConfigFile);
+        Wait(1);
+
+        Assert.Equal(240, Ads.Frequency);
+        Assert.Equal(2, Ads.FirstLevelUp);
+        Assert.True(GameManager.GM.ChooseItemPanelPRO);
+        Assert.Equal("cohort_pro_panel", PlayerPrefs.GetString("ABTEST"));
+        Assert.Equal(Scene.Version + "cohort_pro_panel", Text("Canvas/HUD/Version"));
+        Assert.DoesNotContain(FB.LoggedEvents, e => e.StartsWith("JoinABTestPanel"));
+    }
+
+    [Fact]
+    public void ADroppedTestMovesTheUserToTheReferenceGroupAndTheSavedCopyServesAFailedFetch()
+    {
+        Saved(("ABTEST", "cohort_retired"));
+        Start(ConfigFile);
+        Wait(1);
+
+        Assert.Equal(Reference, PlayerPrefs.GetString("ABTEST"));
+        Assert.Equal(240, Ads.Frequency);
+        Assert.False(GameManager.GM.ChooseItemPanelPRO);
+        Assert.Equal(Scene.Version, Text("Canvas/HUD/Version"));
+
+        // No config can be fetched now: the copy the last start saved is used, not the built-in 300/120/3/PRO.
+        Start();
+        Wait(1);
+
+        Assert.Equal(240, Ads.Frequency);
+        Assert.Equal(90, Ads.FirstTimeDelay);
+        Assert.Equal(2, Ads.FirstLevelUp);
+        Assert.False(GameManager.GM.ChooseItemPanelPRO);
+        Assert.Equal(Reference, PlayerPrefs.GetString("ABTEST"));
+    }
+
+    static void ClosePanel()
+    {
+        Tap("Canvas/HUD/SettingsButton");
+        Tap("Canvas/Panels/Settings/ButtonClose");
+    }
+
+    [Fact]
+    public void ClosingPanelsShowsInterstitialsAfterTheDelayThenAtTheFrequency()
+    {
+        SavedGame(0, level: 3);
+        Wait(1);
+        float delay = Ads.FirstTimeDelay, frequency = Ads.Frequency;   // the built-in 120 s and 300 s
+        Assert.Equal(3, Ads.FirstLevelUp);
+
+        Wait(delay - 6);
+        ClosePanel();
+        Assert.Equal(0, IronSource.Agent.InterstitialsShown);
+        Wait(10);
+        ClosePanel();
+        Assert.Equal(1, IronSource.Agent.InterstitialsShown);
+        ClosePanel();
+        Wait(frequency - 10);
+        ClosePanel();
+        Assert.Equal(1, IronSource.Agent.InterstitialsShown);
+        Wait(20);
+        ClosePanel();
+        Assert.Equal(2, IronSource.Agent.InterstitialsShown);
+
+        // Below FirstLevelUp, and for a buyer of permanent boosters, none.
+        SavedGame(0, level: 2);
+        Wait(delay + 5);
+        ClosePanel();
+        Assert.Equal(0, IronSource.Agent.InterstitialsShown);
+        SavedGame(0, 3, 1, ("PermanentBoostersPurchased", 1));
+        Wait(delay + 5);
+        ClosePanel();
+        Assert.Equal(0, IronSource.Agent.InterstitialsShown);
+    }
+
+    /// <summary>Exactly the step's object shows, the step is saved, and scrolling is open or locked.</summary>
+    static void At(Tutorial.Step step, bool scroll = false)
+    {
+        foreach (Tutorial.Step each in Enum.GetValues(typeof(Tutorial.Step)))
+            Assert.Equal(each == step && step != Tutorial.Step.FinishTutorial, Shown("Canvas/Tutorial/" + each));
+        Assert.Equal((int)step, PlayerPrefs.GetInt("TutorialStep"));
+        Assert.Equal(scroll, Tutorial.T.scrollGame.enabled);
+        Assert.Equal(scroll, Shown("Canvas/ArrowsScroll"));
+    }
+
+    static void WaitUntilShown(Tutorial.Step step)
+    {
+        for (int i = 0; i < 240 && !Shown("Canvas/Tutorial/" + step); i++)
+            Wait(0.5f);
+    }
+
+    [Fact]
+    public void TheTutorialLeadsThroughEveryStep()
+    {
+        Start();
+        At(Tutorial.Step.Welcome);
+        Tap("Canvas/Tutorial/Welcome/Button");
+        At(Tutorial.Step.ByFloor);
+        BuyFloor(0);
+        At(Tutorial.Step.WaitWorkerThrowFirstItem);
+        Wait(3);
+        Tap("Canvas/Tutorial/WaitWorkerThrowFirstItem/Button");
+        At(Tutorial.Step.ClickWorker);
+        Tap("Canvas/Floors/Floor0/FLOOR0/Workers/Worker");
+        Assert.False(Shown("Canvas/Tutorial/ClickWorker"));
+        Wait(2.1f);
+        At(Tutorial.Step.ClickTruck);
+        Tap("Canvas/Truck/Car");
+        WaitUntilShown(Tutorial.Step.AvailableUpgradeFloor);
+        At(Tutorial.Step.AvailableUpgradeFloor);
+        // The hint can come with the first coins: hidden floors' upgrades (never started, cost 0) count as affordable.
+        for (int i = 0; i < 240 && Coins < 30; i++)
+            Wait(0.5f);
+        Tap("Canvas/Floors/Floor0/FLOOR0");
+        WaitUntilShown(Tutorial.Step.AvailableUpgradeTruck);
+        At(Tutorial.Step.AvailableUpgradeTruck, scroll: true);
+        Tap("Canvas/Truck/DELIVERY");
+        WaitUntilShown(Tutorial.Step.LvlUp);
+        At(Tutorial.Step.LvlUp, scroll: true);
+        Tap("Canvas/HUD/Level/LvlUp");
+        At(Tutorial.Step.FinishTutorial, scroll: true);
+        Assert.True(Tutorial.T.finished);
+    }
+}
