@@ -105,7 +105,7 @@ namespace UnityEngine
 
         internal bool Ready(bool endOfFramePhase)
             => !done && endOfFrame == endOfFramePhase && Engine.frame >= resumeFrame
-               && Engine.time + 1e-6 >= resumeTime && (download == null || download.isDone);
+               && Engine.time + 1e-6 >= resumeTime && (download == null || download.DoneWithinFrame());
 
         internal void Step()
         {

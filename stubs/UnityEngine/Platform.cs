@@ -105,6 +105,9 @@ namespace UnityEngine
         }
 
         public bool isDone => fetch.IsCompleted;
+
+        /// <summary>Waits up to one frame's real time for the download: frames pass in real time while it is pending.</summary>
+        internal bool DoneWithinFrame() => fetch.Wait(TimeSpan.FromSeconds(EngineHost.FrameStep));
         /// <summary>Null on success, otherwise what failed.</summary>
         public string error => isDone ? fetchedError : null;
         public string text => isDone ? fetchedText : "";
