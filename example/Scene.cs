@@ -375,6 +375,8 @@ public static class Scene
         Set(abTests, "versionText", versionText);
 
         var uiSetFloors = Obj("UISetFloors", managers).AddComponent<UISetFloors>();
+        for (int i = 0; i < Floors; i++)
+            Floor(i, rootFloors);
 
         // The game manager, with Income as child 0.
         var gm = Obj("GameManager");
@@ -391,10 +393,7 @@ public static class Scene
         updateData.workers = new List<Sprite>();
         updateData.GlowClock = deliveryButton;
         for (int i = 0; i < Floors; i++)
-        {
             updateData.workers.Add(Art(90, 160));
-            Floor(i, rootFloors, adsManager);
-        }
 
         gameManager.coins = 150;
         gameManager.ChooseItemPanelPRO = true; // as the config's default, so a PRO save's profits are read back at start
@@ -457,7 +456,7 @@ public static class Scene
     /// <summary>
     /// Floor i: [machinery FLOORi, empty-floor cover, decoration]. Floor 0 is the top floor.
     /// </summary>
-    static void Floor(int i, Transform rootFloors, AdsManager adsManager)
+    static void Floor(int i, Transform rootFloors)
     {
         var floor = Obj("Floor" + i, rootFloors, true, 0, 234.56f * (Floors - 1 - i)).transform;
         var machinery = Obj("FLOOR" + i, floor);
