@@ -244,7 +244,7 @@ public static class Scene
 
         // Drones: child 0 is the flying box.
         var droneCoins = MakeDrone("Drone", Drone.Type.Coins, adsManager);
-        var droneShare = MakeDrone("DroneShare", Drone.Type.Share, adsManager);
+        MakeDrone("DroneShare", Drone.Type.Share, adsManager);
         Set(adsManager, "drone", droneCoins);
 
         var shareObject = Obj("Share", managers);
