@@ -127,12 +127,6 @@ public class ConfigAndTutorialTests : GameTest
         Assert.Equal(scroll, Shown("Canvas/ArrowsScroll"));
     }
 
-    static void WaitUntilShown(Tutorial.Step step)
-    {
-        for (int i = 0; i < 240 && !Shown("Canvas/Tutorial/" + step); i++)
-            Wait(0.5f);
-    }
-
     [Fact]
     public void TheTutorialLeadsThroughEveryStep()
     {
@@ -150,16 +144,15 @@ public class ConfigAndTutorialTests : GameTest
         Wait(2.1f);
         At(Tutorial.Step.ClickTruck);
         Tap("Canvas/Truck/Car");
-        WaitUntilShown(Tutorial.Step.AvailableUpgradeFloor);
+        Until(() => Shown("Canvas/Tutorial/AvailableUpgradeFloor"), 120);
         At(Tutorial.Step.AvailableUpgradeFloor);
         // The hint can come with the first coins: hidden floors' upgrades (never started, cost 0) count as affordable.
-        for (int i = 0; i < 240 && Coins < 30; i++)
-            Wait(0.5f);
+        Until(() => Coins >= 30, 120);
         Tap("Canvas/Floors/Floor0/FLOOR0");
-        WaitUntilShown(Tutorial.Step.AvailableUpgradeTruck);
+        Until(() => Shown("Canvas/Tutorial/AvailableUpgradeTruck"), 120);
         At(Tutorial.Step.AvailableUpgradeTruck, scroll: true);
         Tap("Canvas/Truck/DELIVERY");
-        WaitUntilShown(Tutorial.Step.LvlUp);
+        Until(() => Shown("Canvas/Tutorial/LvlUp"), 120);
         At(Tutorial.Step.LvlUp, scroll: true);
         Tap("Canvas/HUD/Level/LvlUp");
         At(Tutorial.Step.FinishTutorial, scroll: true);

@@ -79,6 +79,14 @@ public abstract class GameTest : IDisposable
         EngineHost.Run(seconds);
     }
 
+    /// <summary>Frames until the condition holds (at most the given seconds).</summary>
+    protected static void Until(Func<bool> done, float seconds = 30)
+    {
+        for (int i = 0; i < seconds / EngineHost.FrameStep && !done(); i++)
+            EngineHost.Step();
+        Assert.True(done(), "condition not met in " + seconds + " s");
+    }
+
     protected static string Text(string path)
     {
         return Find(path).GetComponent<Text>().text;

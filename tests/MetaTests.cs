@@ -177,8 +177,7 @@ public class MetaTests : GameTest
         Assert.Equal("x2", Text("Canvas/Panels/Statistics/Profit"));
 
         double before = Coins;
-        while (Coins == before)
-            Wait(1);
+        Until(() => Coins != before);
         Assert.Equal(2 * GameManager.GM.profitInCar, Coins - before, 6);
 
         Wait(130);

@@ -9,14 +9,6 @@ public class ProductionTests : GameTest
 {
     const string Floor0 = "Canvas/Floors/Floor0/FLOOR0";
 
-    /// <summary>Frames until the condition holds (at most the given seconds).</summary>
-    static void Until(Func<bool> done, float seconds = 30)
-    {
-        for (int i = 0; i < seconds / EngineHost.FrameStep && !done(); i++)
-            EngineHost.Step();
-        Assert.True(done(), "condition not met in " + seconds + " s");
-    }
-
     static WorkerMachineryBehavior Machinery(int floor) =>
         Find($"Canvas/Floors/Floor{floor}/FLOOR{floor}").GetComponent<WorkerMachineryBehavior>();
 

@@ -10,15 +10,6 @@ public class RewardTests : GameTest
 {
     const string Floor0 = "Canvas/Floors/Floor0/FLOOR0";
 
-    static void WaitUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; !done(); t += EngineHost.FrameStep)
-        {
-            Assert.True(t < seconds, "still waiting after " + seconds + " s");
-            EngineHost.Step();
-        }
-    }
-
     static WorkerBehavior Worker =>
         Find(Floor0).GetComponent<WorkerMachineryBehavior>().workers[0].GetComponent<WorkerBehavior>();
 
@@ -89,9 +80,9 @@ public class RewardTests : GameTest
         {
             BoosterType type = BoostersManager.In.types[i];
             string button = "Canvas/" + type + "Booster/Button";
-            WaitUntil(() => Worker.product.sprite == labels[type].carried, 60);
+            Until(() => Worker.product.sprite == labels[type].carried, 60);
             Assert.False(Shown(button));
-            WaitUntil(() => Shown(button), 20);
+            Until(() => Shown(button), 20);
             Assert.Equal(labels[type].text, Text(button + "/Timer"));
 
             Tap(button);
@@ -202,7 +193,7 @@ public class RewardTests : GameTest
         Assert.False(Shown(box));
         Wait(0.9f);
         Assert.False(Shown(panel));
-        WaitUntil(() => Shown(panel), 0.2f);
+        Until(() => Shown(panel), 0.2f);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Data, "screenshot.png")));
         Tap(panel + "/ButtonClose");
         Assert.False(Shown(panel));
@@ -210,7 +201,7 @@ public class RewardTests : GameTest
         Wait(30);
         Assert.True(Shown(box));
         Tap(box);
-        WaitUntil(() => Shown(panel), 1.1f);
+        Until(() => Shown(panel), 1.1f);
         double reward = GameManager.GM.offlineEarningsOneSecond * 50;
         Assert.True(reward > 0);
         Assert.Contains(NumberSystem.Output(reward) + " COINS", Text(panel + "/Description"));
