@@ -9,7 +9,7 @@ namespace DG.Tweening
     {
         static Vector3 Lerp(Vector3 a, Vector3 b, float p)
         {
-            return new Vector3(a.x + (b.x - a.x) * p, a.y + (b.y - a.y) * p, a.z + (b.z - a.z) * p);
+            return a + (b - a) * p;
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
@@ -39,32 +39,14 @@ namespace DG.Tweening
             return DOTween.Sequence().Append(jump);
         }
 
-        /// <summary>Fast takes the shortest way per axis; FastBeyond360 turns the whole difference (0 to 360 is a full turn);
-        /// the Add modes turn by endValue. Ends at the end value.</summary>
+        /// <summary>Turns linearly from the start angles to the end value, so 0 to 360 is a full turn (the game asks for
+        /// FastBeyond360 only).</summary>
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 start = Vector3.zero, end = endValue;
+            Vector3 start = Vector3.zero;
             return new Tweener(target, duration,
-                () =>
-                {
-                    start = target.localEulerAngles;
-                    if (mode == RotateMode.Fast)
-                        end = new Vector3(start.x + DeltaAngle(start.x, endValue.x), start.y + DeltaAngle(start.y, endValue.y),
-                            start.z + DeltaAngle(start.z, endValue.z));
-                    else if (mode == RotateMode.FastBeyond360)
-                        end = endValue;
-                    else
-                        end = start + endValue;
-                },
-                p => target.localEulerAngles = p >= 1f ? end : Lerp(start, end, p));
-        }
-
-        static float DeltaAngle(float from, float to)
-        {
-            float d = (to - from) % 360f;
-            if (d > 180f) d -= 360f;
-            if (d <= -180f) d += 360f;
-            return d;
+                () => start = target.localEulerAngles,
+                p => target.localEulerAngles = p >= 1f ? endValue : Lerp(start, endValue, p));
         }
 
         /// <summary>Scale swings to start + punch and back (vibrato swings a second, elasticity sizes the

@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     /// <summary>Anything that plays over time: advanced by TweenRunner, or by the Sequence it was appended to.</summary>
     public abstract class Tween

@@ -28,7 +28,7 @@ namespace DG.Tweening
                 catch (Exception e)
                 {
                     t.killed = true;
-                    Debug.Log("Tween failed: " + e.GetType().Name + ": " + e.Message);
+                    Engine.LogException(e);
                 }
                 if (t.finished || t.killed) live.Remove(t);
             }
@@ -44,7 +44,7 @@ namespace DG.Tweening
             }
             catch (Exception e)
             {
-                Debug.Log("Exception in tween callback: " + e.GetType().Name + ": " + e.Message);
+                Engine.LogException(e);
             }
         }
     }
