@@ -42,11 +42,6 @@ public static class Scene
         EngineHost.Load();
     }
 
-    public static GameObject Find(string path)
-    {
-        return EngineHost.Find(path);
-    }
-
     static void Build(string configUrl)
     {
         Sprite hudBasic = Art(200, 80), hudPressed = Art(200, 80), hudNotCoins = Art(200, 80), hudPressedNotCoins = Art(200, 80);
@@ -528,10 +523,8 @@ public static class Scene
             choose.productSelection.Add(image);
             choose.profits[i] = Txt(slot.transform, "Profit", "");
             choose.productionTime[i] = Txt(slot.transform, "Time", "");
-            if (!pro)
-                choose.profits[i].gameObject.SetActive(false);
-            if (!pro)
-                choose.productionTime[i].gameObject.SetActive(false);
+            choose.profits[i].gameObject.SetActive(pro);
+            choose.productionTime[i].gameObject.SetActive(pro);
         }
         choose.buttonDone = Btn(panel.transform, "ButtonDone", choose.FinishChoice).gameObject;
         return panel;
