@@ -237,32 +237,14 @@ namespace UnityEngine
             p?.children.Add(this);
         }
 
-        public int GetSiblingIndex() => Siblings().IndexOf(this);
+        /// <summary>The place among the parent's children (the game orders children only; a root counts as 0).</summary>
+        public int GetSiblingIndex() => parentTransform is null ? 0 : parentTransform.children.IndexOf(this);
 
         public void SetSiblingIndex(int index)
         {
-            if (parentTransform != null)
-            {
-                parentTransform.children.Remove(this);
-                parentTransform.children.Insert(Math.Clamp(index, 0, parentTransform.children.Count), this);
-                return;
-            }
-            // Roots are ordered by their place in the engine's object list.
-            List<Transform> roots = Siblings();
-            index = Math.Clamp(index, 0, roots.Count - 1);
-            if (roots[index] == this) return;
-            Engine.gameObjects.Remove(gameObject);
-            int at = Engine.gameObjects.IndexOf(roots[index].gameObject);
-            Engine.gameObjects.Insert(index > roots.IndexOf(this) ? at + 1 : at, gameObject);
-        }
-
-        List<Transform> Siblings()
-        {
-            if (parentTransform != null) return parentTransform.children;
-            var roots = new List<Transform>();
-            foreach (GameObject go in Engine.gameObjects)
-                if (go.transform.parentTransform == null && !go.asset) roots.Add(go.transform);
-            return roots;
+            if (parentTransform is null) return;
+            parentTransform.children.Remove(this);
+            parentTransform.children.Insert(Math.Clamp(index, 0, parentTransform.children.Count), this);
         }
 
         /// <summary>Iterates a snapshot of the children.</summary>
