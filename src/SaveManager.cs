@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the game in PlayerPrefs: Save after every change, LoadSave once at start, which also
-/// offers the offline earnings.
+/// Keeps the game in PlayerPrefs: Save after every change and at quit, LoadSave once at start,
+/// which also offers the offline earnings.
 /// </summary>
 public class SaveManager : MonoBehaviour {
     public static SaveManager SM;
@@ -20,8 +20,12 @@ public class SaveManager : MonoBehaviour {
 
     public TimeSpan timeDifference;
 
+    void OnApplicationQuit() {
+        Save();
+    }
+
     /// <summary>
-    /// Doubles are kept as invariant text; the quit time is rewritten on every save.
+    /// Doubles are kept as invariant text; the quit time is rewritten on every save and at quit.
     /// </summary>
     public void Save() {
         PlayerPrefs.SetInt("TimeBoostOffline", TimeBoostOffline.totalSecons);
@@ -46,7 +50,6 @@ public class SaveManager : MonoBehaviour {
             foreach(var update in UpdateData.updates) {
                 update.Value.currentUpdate = PlayerPrefs.GetInt("Update" + update.Key);
             }
-            Lvl.LV.LoadDataLvl(PlayerPrefs.GetInt("Lvl"), double.Parse(PlayerPrefs.GetString("Exp"), CultureInfo.InvariantCulture));
             GameManager.GM.offlineEarningsOneSecond = double.Parse(PlayerPrefs.GetString("OfflineEarningsOneSecond"), CultureInfo.InvariantCulture);
             GameManager.GM.openFloors = PlayerPrefs.GetInt("OpenFloors");
 
@@ -63,6 +66,9 @@ public class SaveManager : MonoBehaviour {
         }
 
         UISetFloors.UIF.ChangeUIFloors();
+        // After the floors are set, so only shown floors open their ad areas; with no save it
+        // gets level 0 and exp 0.
+        Lvl.LV.LoadDataLvl(PlayerPrefs.GetInt("Lvl"), double.Parse(PlayerPrefs.GetString("Exp", "0"), CultureInfo.InvariantCulture));
         SetupOfflineEarnings();
 
         // Time away is capped at OfflineTime; the panel opens from Tutorial.Start once the

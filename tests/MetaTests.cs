@@ -96,11 +96,12 @@ public class MetaTests : GameTest
         Assert.False(Find(Boost).GetComponent<Button>().interactable);
         Assert.Matches("^(20h:0m|19h:59m)", Text("Canvas/Panels/TimeBoost/Time"));
         Tap("Canvas/Panels/TimeBoost/ButtonClose");
-        Upgrade(0);
+        EngineHost.Quit();
         Assert.InRange(PlayerPrefs.GetInt("TimeBoostOffline"), 71990, 72000);
 
         Start();
         Assert.Equal(1200, GameManager.GM.OfflineTime);
+        Assert.Matches("^(20h:0m|19h:59m)", Text("Canvas/Panels/TimeBoost/Time"));
         Upgrade(0);
         Assert.InRange(PlayerPrefs.GetInt("TimeBoostOffline"), 71990, 72000);
     }

@@ -16,6 +16,7 @@ public class StartAndFloorTests : GameTest
         Assert.Equal("LEVEL 1", Text("Canvas/HUD/Level/Text"));
         Assert.Equal("150", Text("Canvas/Floors/Floor0/EmptyFloor/ButtonBuy/Cost"));
         Assert.Equal("Level 2", Text("Canvas/Floors/Floor1/EmptyFloor/Lock/RequestLevel"));
+        Assert.False(Shown("Canvas/Floors/Floor0/EmptyFloor/Lock"));
         Assert.True(Shown("Canvas/Tutorial/Welcome"));
     }
 
