@@ -218,6 +218,7 @@ public class UIUpdateBehavior : MonoBehaviour
         prestige++;
         // Saved as the 0-based count, matching how Start reads it back.
         PlayerPrefs.SetInt("Prestige" + updateData.indexUpdate, prestige - 1);
+        updateData.prestige = prestige - 1;
         updateData.currentUpdate = 0;
         UIUpdateData();
 

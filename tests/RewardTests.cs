@@ -62,6 +62,9 @@ public class RewardTests : GameTest
         Wait(0.5f);
         Assert.Single(Find(Floor0).GetComponent<WorkerMachineryBehavior>().workers);
         Assert.Equal("1", Text(Floor0 + "/WorkersCount"));
+        Until(() => GameManager.GM.allProfit > 0); // the restarted floor's first box
+        Until(() => GameManager.GM.allProfit == 0); // loaded by the truck waiting at the storage
+        Assert.Equal(2 * UpdateData.updates["FLOOR0"].GetData(1), GameManager.GM.profitInCar);
     }
 
     /// <summary>Also the rule: StatisticsScreen shows profit x2 and worker speed +100 while a booster runs, then x1 and 100%.</summary>
