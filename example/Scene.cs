@@ -87,7 +87,7 @@ public static class Scene
         var sounds = soundManager.gameObject.AddComponent<AudioSource>();
         foreach (FieldInfo field in typeof(SoundManager).GetFields())
             if (field.FieldType == typeof(AudioClip))
-                field.SetValue(soundManager, new AudioClip());
+                field.SetValue(soundManager, new AudioClip { name = field.Name });
         var vibrations = Obj("VibrationsManager", managers).AddComponent<VibrationsManager>();
         var analytics = Obj("AnalyticsManager", managers).AddComponent<AnalyticsManager>();
         Set(analytics, "version", versionText);
@@ -105,6 +105,7 @@ public static class Scene
         var bubble = Obj("Bubble", managers).AddComponent<Bubble>();
         bubble.particle = Particle(canvas, "BubbleParticle", true);
         var whatsNewButton = Btn(hud, "WhatsNew");
+        Txt(whatsNewButton.transform, "Text", "What's new");
         var whatsNew = Obj("WhatsNew", managers).AddComponent<WhatsNew>();
         Set(whatsNew, "button", whatsNewButton.gameObject);
         Set(whatsNew, "versionText", versionText);
@@ -169,7 +170,9 @@ public static class Scene
         delivery.AddComponent<UIInicializationOneUpdate>();
         var carHelper = delivery.AddComponent<UpgradeCarHelper>();
         Set(carHelper, "carUpgrade", deliveryUpdate);
-        Set(carHelper, "finger", Obj("Finger", delivery.transform, false));
+        var deliveryFinger = Obj("Finger", delivery.transform, false);
+        Txt(deliveryFinger.transform, "Text", "Upgrade the truck");
+        Set(carHelper, "finger", deliveryFinger);
         deliveryUpdate.upgradeCarHelper = carHelper;
 
         // Level.
@@ -187,6 +190,7 @@ public static class Scene
         lvl.lvlUp2 = Btn(level.transform, "Avatar", lvl.LvlUp);
         lvl.lvlUp2.enabled = false;
         lvl.FingerHelper = Obj("Finger", level.transform, false);
+        Txt(lvl.FingerHelper.transform, "Text", "Level up");
 
         // Panels.
         var rewardPanel = Panel("Reward");

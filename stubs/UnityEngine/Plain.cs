@@ -52,7 +52,11 @@ namespace UnityEngine
         public void Pause() { if (playing) paused = true; }
         public void UnPause() { paused = false; }
         public void Stop() { playing = false; paused = false; }
-        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip)
+        {
+            lastOneShot = clip;
+            Debug.Log("Sound: " + clip?.name + " (volume " + volume + ")");
+        }
     }
 
     public class ParticleSystem : Component
