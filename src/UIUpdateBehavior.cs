@@ -218,7 +218,6 @@ public class UIUpdateBehavior : MonoBehaviour
         prestige++;
         // Saved as the 0-based count, matching how Start reads it back.
         PlayerPrefs.SetInt("Prestige" + updateData.indexUpdate, prestige - 1);
-        updateData.prestige = prestige - 1;
         updateData.currentUpdate = 0;
         UIUpdateData();
 
@@ -245,6 +244,11 @@ public class UIUpdateBehavior : MonoBehaviour
     public int GetPrestige()
     {
         return prestige - 1;
+    }
+
+    public int GetMultiplierPrestige()
+    {
+        return multiplierPrestige;
     }
 
 }

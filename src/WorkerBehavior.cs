@@ -155,10 +155,10 @@ public class WorkerBehavior : MonoBehaviour
             transform.localPosition = Vector2.MoveTowards(transform.localPosition, posBoxStorage, Time.deltaTime * speed);
             if((Vector2)transform.localPosition == posBoxStorage)
             {
-                // Arrival credits once the profit the floor shows (x 2·stars once it has a star), then
+                // Arrival credits once the profit the floor shows (with its prestige multiplier), then
                 // destroys the box.
                 UpdateData.Update update = UpdateData.updates[nameUpdate];
-                GameManager.GM.allProfit += update.GetData(1) * (update.prestige > 0 ? 2 * update.prestige : 1);
+                GameManager.GM.allProfit += update.GetData(1) * update.button.GetComponent<UIUpdateBehavior>().GetMultiplierPrestige();
                 GameManager.GM.currentAmountProfit.text = NumberSystem.Output(GameManager.GM.allProfit);
                 up = false;
                 if (boostedProduct)
