@@ -148,6 +148,7 @@ public class Lvl : MonoBehaviour
         if(currentLvl >= maxLvl)
         {
             barExp.fillAmount = 1;
+            OpenFloors();
             return;
         }
         barExp.fillAmount = (float)(currentExp / expUpLvl[currentLvl -1]);

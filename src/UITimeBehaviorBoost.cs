@@ -64,6 +64,8 @@ public class UITimeBehaviorBoost : MonoBehaviour
 
     public void UpSpeedBoost ()
     {
+        timeStart = DateTime.Now;
+        closedSeconds = totalSecons;
         closedSeconds += addedSeconds;
         CheckStatusButton();
     }

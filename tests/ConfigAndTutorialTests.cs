@@ -53,6 +53,21 @@ public class ConfigAndTutorialTests : GameTest
         Assert.Equal("cohort_pro_panel", PlayerPrefs.GetString("ABTEST"));
         Assert.Equal(Scene.Version + "cohort_pro_panel", Text("Canvas/HUD/Version"));
         Assert.DoesNotContain(FB.LoggedEvents, e => e.StartsWith("JoinABTestPanel"));
+
+        // Another new user: a weight written with a decimal comma (10.5, so the draw 11.1 falls to the second
+        // cohort), and a key a cohort sets that the defaults leave out.
+        File.Delete(Path.Combine(Data, "playerprefs.json"));
+        Start(Serve("""
+            { "DefaultValues": { "interstitials_frequency": 400 },
+              "ABTests": [
+                { "id": "cohort_a", "CohortWeight": "10,5", "values": { "interstitials_first_level_up": 7 } },
+                { "id": "cohort_b", "CohortWeight": "89,5", "values": { "interstitials_first_level_up": 9 } } ] }
+            """));
+        Wait(1);
+
+        Assert.Equal("cohort_b", PlayerPrefs.GetString("ABTEST"));
+        Assert.Equal(400, Ads.Frequency);
+        Assert.Equal(9, Ads.FirstLevelUp);
     }
 
     [Fact]
@@ -76,6 +91,17 @@ public class ConfigAndTutorialTests : GameTest
         Assert.Equal(2, Ads.FirstLevelUp);
         Assert.False(GameManager.GM.ChooseItemPanelPRO);
         Assert.Equal(Reference, PlayerPrefs.GetString("ABTEST"));
+
+        // A new user, where the config lets no new user into a test.
+        File.Delete(Path.Combine(Data, "playerprefs.json"));
+        Start(Serve("""
+            { "DefaultValues": { "interstitials_frequency": 400, "ab_test_new_users": 0 },
+              "ABTests": [ { "id": "cohort_a", "CohortWeight": 100, "values": { "interstitials_frequency": 1 } } ] }
+            """));
+        Wait(1);
+
+        Assert.Equal(Reference, PlayerPrefs.GetString("ABTEST"));
+        Assert.Equal(400, Ads.Frequency);
     }
 
     static void ClosePanel()

@@ -104,6 +104,18 @@ public class MetaTests : GameTest
         Assert.Matches("^(20h:0m|19h:59m)", Text("Canvas/Panels/TimeBoost/Time"));
         Upgrade(0);
         Assert.InRange(PlayerPrefs.GetInt("TimeBoostOffline"), 71990, 72000);
+
+        // The older panel script: four hours bought after the boost ran out are four hours left.
+        var older = new GameObject("UITimeBehaviorBoost").AddComponent<UITimeBehaviorBoost>();
+        older.timeText = new GameObject("Time").AddComponent<Text>();
+        older.barTime = new GameObject("Bar").AddComponent<Image>();
+        older.buttonBoost = new GameObject("Button").AddComponent<Button>();
+        EngineHost.Step();
+        UITimeBehaviorBoost.closedSeconds = -5000;
+        EngineHost.Step();
+        older.UpSpeedBoost();
+        EngineHost.Step();
+        Assert.Matches("^(4h:0m|3h:59m)", older.timeText.text);
     }
 
     [Fact]

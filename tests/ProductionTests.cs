@@ -190,5 +190,10 @@ public class ProductionTests : GameTest
         Assert.Contains("21", Adunion4Unity.Instance.ShownPlacements);
         Assert.Equal("+2.16K", Text("Canvas/Panels/Reward/Coins"));
         Assert.Equal(2160, Coins);
+
+        // A save at the top level opens the floors by level as well.
+        SavedGame(0, 30);
+        Assert.Equal("MAXLEVEL 30", Text("Canvas/HUD/Level/Text"));
+        Assert.False(Shown("Canvas/Floors/Floor1/EmptyFloor/Lock"));
     }
 }

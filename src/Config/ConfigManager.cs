@@ -60,19 +60,20 @@ namespace Config{
 		void Processjson(string jsonString){
 
 			JsonData jsonData = JsonMapper.ToObject(jsonString);
-			// The check scans the whole raw string, so a key found only inside an ABTests entry
-			// still leads to a DefaultValues lookup that can throw.
-			if (jsonString.Contains ("interstitials_frequency")) {
+			if (jsonData ["DefaultValues"].Keys.Contains ("interstitials_frequency")) {
 				Config.SetParamether ("interstitials_frequency", jsonData ["DefaultValues"] ["interstitials_frequency"].ToString ());
 			}
-			if (jsonString.Contains ("interstitials_first_time_delay")) {
+			if (jsonData ["DefaultValues"].Keys.Contains ("interstitials_first_time_delay")) {
 				Config.SetParamether ("interstitials_first_time_delay", jsonData ["DefaultValues"] ["interstitials_first_time_delay"].ToString ());
 			}
-			if (jsonString.Contains ("interstitials_first_level_up")) {
+			if (jsonData ["DefaultValues"].Keys.Contains ("interstitials_first_level_up")) {
 				Config.SetParamether ("interstitials_first_level_up", jsonData ["DefaultValues"] ["interstitials_first_level_up"].ToString ());
 			}
-			if (jsonString.Contains ("choose_item_panel_PRO_enabled")) {
+			if (jsonData ["DefaultValues"].Keys.Contains ("choose_item_panel_PRO_enabled")) {
 				Config.SetParamether ("choose_item_panel_PRO_enabled", jsonData ["DefaultValues"] ["choose_item_panel_PRO_enabled"].ToString ());
+			}
+			if (jsonData ["DefaultValues"].Keys.Contains ("ab_test_new_users")) {
+				Config.SetParamether ("ab_test_new_users", jsonData ["DefaultValues"] ["ab_test_new_users"].ToString ());
 			}
 			// An empty ABTests array leaves aBTests as it was, which may be null.
 			if (jsonData ["ABTests"].Count > 0) {
@@ -82,10 +83,10 @@ namespace Config{
 					ABTest abTest = new ABTest();
 					abTest.id = ((jsonData ["ABTests"] [i] ["id"]).ToString());
 						string cohortWeightInString = jsonData ["ABTests"] [i] ["CohortWeight"].ToString();
-						// Comma strings are parsed invariantly, which does not treat the comma as
-						// a decimal point. Integer strings follow the device culture.
+						// A comma is read as the decimal point. Integer strings follow the device
+						// culture.
 						if (cohortWeightInString.Contains (",")) {
-							abTest.CohortWeight = float.Parse (cohortWeightInString, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+							abTest.CohortWeight = float.Parse (cohortWeightInString.Replace (",", "."), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 						} else if (cohortWeightInString.Contains (".")) {
 							abTest.CohortWeight = float.Parse (cohortWeightInString, System.Globalization.CultureInfo.InvariantCulture);
 						} else {
