@@ -23,6 +23,7 @@ public class CarBehavior : MonoBehaviour
     float time = 0;
 
     int currentPercent;
+    Coroutine returnColor;
 
     private void Awake()
     {
@@ -142,11 +143,13 @@ public class CarBehavior : MonoBehaviour
 
         SoundManager.Instance.PlaySound(Sounds.LoadBoxesToTruck);
 
-        StopCoroutine(ReturnColor());
+        if (returnColor != null)
+            StopCoroutine(returnColor);
         GetComponent<Image>().color = Color.red;
-        StartCoroutine(ReturnColor());
-        // Truck and box movement run 4× faster for 2 s after a tap.
+        returnColor = StartCoroutine(ReturnColor());
+        // Truck and box movement run 4× faster for 2 s after the last tap.
         GameManager.GM.speedUpClickCar = 4;
+        CancelInvoke();
         Invoke("ReturnSpeed", 2f);
     }
 

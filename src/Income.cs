@@ -15,8 +15,9 @@ public class Income : MonoBehaviour
         OutputProcessing();
         SaveManager.SM.Save();
 
-        // Coins added in the first three seconds after the scene loads are not counted as Earned.
-        if (Time.timeSinceLevelLoad > 3)
+        // Coins added in the first three seconds after the scene loads, and coins spent, are not
+        // counted as Earned.
+        if (Time.timeSinceLevelLoad > 3 && coins > 0)
             Statistics.StatisticsManager.Instance.Increase("Earned", coins);
     }
 

@@ -80,6 +80,7 @@ public class Lvl : MonoBehaviour
             barExp.fillAmount = i;
             yield return new WaitForSeconds(0.01f);
         }
+        barExp.fillAmount = endPointFillAmonut;
         CheckActiveButtonUpLvl();
     }
 
@@ -197,7 +198,7 @@ public class Lvl : MonoBehaviour
 
     private void CheckActiveButtonUpLvl()
     {
-        // 0.999 tolerates the 0.01 float steps stopping just short of 1. The interactable check
+        // 0.999 tolerates float rounding just short of 1. The interactable check
         // makes the sound and hint trigger once per level.
         if (barExp.fillAmount >= 0.999f && lvlUp.interactable == false)
         {

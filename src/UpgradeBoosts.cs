@@ -25,7 +25,7 @@ public class UpgradeBoosts : MonoBehaviour
         int index = currentLvlUpdate / 15;
         if (currentLvlUpdate == maxLvl)
         {
-            textLvlUpdateBoost.text = upLvlUpdateBoosts[upLvlUpdateBoosts.Count-1].ToString();
+            textLvlUpdateBoost.text = "LVL " + upLvlUpdateBoosts[upLvlUpdateBoosts.Count-1];
             barExp.fillAmount = 1;
         }
         else

@@ -156,7 +156,7 @@ namespace Boosters
             }
             else if (state == State.Activated)
             {
-                currentTimer = effectDuration;
+                currentTimer = 0.01f;
             }
         }
         #endregion

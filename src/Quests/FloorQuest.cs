@@ -61,6 +61,8 @@ namespace Quests
                     quest = Quest.StarsReach5;
                 else if (stars < 10)
                 quest = Quest.StarsReach10;
+                else
+                    quest = Quest.Completed;
             }
         }
 

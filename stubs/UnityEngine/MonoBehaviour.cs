@@ -72,6 +72,8 @@ namespace UnityEngine
             foreach (Coroutine c in Engine.coroutines)
                 if (c.owner == this && c.root == routine) c.done = true;
         }
+
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
     }
 
     public class YieldInstruction { }
