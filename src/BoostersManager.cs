@@ -23,7 +23,7 @@ public class BoostersManager : MonoBehaviour
 		// Walks the enum upward from its first member until a value is undefined. Members need
 		// consecutive values from 0, and buttonsBoosters needs one entry per member in enum order,
 		// four here.
-		while(Enum.IsDefined(typeof(BoosterType), (int)type))
+		while(Enum.IsDefined(typeof(BoosterType), type))
 		{
 			objectsBoosters.Add(type.ToString(), buttonsBoosters[index]);
 			types.Add(type++);

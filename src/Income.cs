@@ -23,8 +23,7 @@ public class Income : MonoBehaviour
 
     public void OutputProcessing()
     {
-        double temp = GameManager.GM.coins;
-        textCoins.text = NumberSystem.OutputTwoNumbers(temp);
+        textCoins.text = NumberSystem.OutputTwoNumbers(GameManager.GM.coins);
 
         StatisticsScreen.In.UpdateData();
 

@@ -23,7 +23,7 @@ public class InicCostEmptyFloor : MonoBehaviour
     {
  
         // Reordering floors changes both the cost and the PlayerPrefs key used for this floor.
-        indexFloor = transform.parent.transform.GetSiblingIndex();
+        indexFloor = transform.parent.GetSiblingIndex();
 
         numberFloorLockArea.text = "Floor " + (indexFloor + 1).ToString() + " : ";
 
@@ -31,12 +31,11 @@ public class InicCostEmptyFloor : MonoBehaviour
         textCostFloor.text = NumberSystem.Output(costFloor);
 
         // A missing key reads as 0 views.
-        int viewedTimesVideo =  PlayerPrefs.GetInt("WatchVideo" + indexFloor.ToString());
+        viewedTimesVideo = PlayerPrefs.GetInt("WatchVideo" + indexFloor.ToString());
         textAdsButtonFloor.text = viewedTimesVideo.ToString() + "/2";
-        this.viewedTimesVideo = viewedTimesVideo;
 
         // A floor already at two views whose ads area is still shown finishes unlocking on load.
-        if (this.viewedTimesVideo >= 2 && byAdsFloorAreaImage.activeInHierarchy)
+        if (viewedTimesVideo >= 2 && byAdsFloorAreaImage.activeInHierarchy)
         {
             FinishByFloorOperation();
         }

@@ -11,13 +11,11 @@ public class NumberSystem : MonoBehaviour {
     /// </summary>
     public static string Output(double number)
     { 
-        string output = NiceCurrencyFormat.ConvertToString(number, 2);
-        return output;
+        return NiceCurrencyFormat.ConvertToString(number, 2);
     }
 
     public static string OutputTwoNumbers(double number)
     { 
-        string output = NiceCurrencyFormat.ConvertToStringTwoNumbers(number, 2);
-        return output;
+        return NiceCurrencyFormat.ConvertToStringTwoNumbers(number, 2);
     }
 }

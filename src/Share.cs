@@ -43,8 +43,7 @@ public class Share : MonoBehaviour
         shareReward = GameManager.GM.offlineEarningsOneSecond * 50;
         descriptionText.text = "SHARE SCREENSHOT WITH FRIENDS AND GET  <color=#ffa500ff>" + NumberSystem.Output(shareReward) + " COINS</color> FOR FREE";
 
-        Sprite sprite = LoadSprite(Application.persistentDataPath + "/screenshot.png");
-        screenshotImg.sprite = sprite;
+        screenshotImg.sprite = LoadSprite(Application.persistentDataPath + "/screenshot.png");
     }
 
     private Sprite LoadSprite(string path)
@@ -57,17 +56,15 @@ public class Share : MonoBehaviour
             // A 1x1 placeholder; LoadImage resizes it to the file's dimensions.
             Texture2D texture = new Texture2D(1, 1);
             texture.LoadImage(fileData);
-            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            return sprite;
+            return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
         return null;
     }
 
     public void OnClick_Share()
     {
-        string message = string.Empty;        
         // The Play Market link is always appended; the App Store link is not used here.
-        message = MessageToShare + linkToPlayMarket; // Android
+        string message = MessageToShare + linkToPlayMarket; // Android
 
         new NativeShare()
             .AddFile(Application.persistentDataPath + "/screenshot.png")

@@ -160,8 +160,7 @@ public class UIChooseProduct : MonoBehaviour
 
         if(GameManager.GM.ChooseItemPanelPRO)
         {
-            int index = productSelection.FindIndex(x => x == product);
-            choisedIndexPicture = index;
+            choisedIndexPicture = productSelection.FindIndex(x => x == product);
         }
         daw = Instantiate(Resources.Load("Daw"), product.transform) as GameObject;
     }

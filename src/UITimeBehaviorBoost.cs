@@ -41,7 +41,7 @@ public class UITimeBehaviorBoost : MonoBehaviour
         {
             GameManager.GM.speedBoost = 2;
         }
-        barTime.fillAmount = (float)totalSecons / (float)maxTime;
+        barTime.fillAmount = (float)totalSecons / maxTime;
         int hours = totalSecons / 3600;
         int tmpSecs = totalSecons % 3600;
         int minutes = tmpSecs / 60;

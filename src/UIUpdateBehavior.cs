@@ -68,7 +68,7 @@ public class UIUpdateBehavior : MonoBehaviour
         // Only floors have profitText, so the delivery upgrade never gets a prestige multiplier.
         if (prestige > 1 && profitText != null)
         {
-			multiplierPrestige = 2 * ((int)prestige-1);
+			multiplierPrestige = 2 * (prestige-1);
         }
         currentCostUpdate = updateData.allCostUpdates[updateData.currentUpdate] * multiplierPrestige;
         if (profitText != null)

@@ -167,7 +167,7 @@ public class UpdateData : MonoBehaviour
                 {
                    // Runs only while building floor 0, so the shared worker table is extended
                    // once: 5 + j/10 workers for levels 30 to 99.
-                   amountSpawntWorkers.Add(5 + (int)j/10);
+                   amountSpawntWorkers.Add(5 + j/10);
                 }
 
                 
