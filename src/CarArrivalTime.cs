@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class CarArrivalTime : MonoBehaviour
 {
-    private Text textInfoManager;
+    private Text timeText;
     private double time;
     public CarBehavior carBehavior;
 
@@ -16,8 +16,8 @@ public class CarArrivalTime : MonoBehaviour
     void Start()
     {
         time = GameManager.GM.carArrivalTime;
-        textInfoManager = GetComponent<Text>();
-        textInfoManager.text = time.ToString();
+        timeText = GetComponent<Text>();
+        timeText.text = time.ToString();
     }
 
     // Update is called once per frame
@@ -33,6 +33,6 @@ public class CarArrivalTime : MonoBehaviour
         }
 
         // For example, 3.46 shows as 3.5.
-        textInfoManager.text = Math.Round(time,1).ToString();
+        timeText.text = Math.Round(time,1).ToString();
     }
 }

@@ -108,11 +108,11 @@ public class CarBehavior : MonoBehaviour
         
         Income.I.ChangeCoins(profit);
 
-        GameObject prefabText = Instantiate(GameManager.GM.prefabBoxToCar, GameManager.GM.parentForSpawnBoxToCar);
-        prefabText.GetComponent<BoxMoveToCar>().rightMoveEnableBox = false;
-        prefabText.GetComponent<BoxMoveToCar>().imageCoin.sprite = coinsSprite;
-        prefabText.GetComponent<BoxMoveToCar>().textIncome.text = "+" + NumberSystem.Output(profit);
-        prefabText.transform.localPosition = new Vector2(110, -50);
+        GameObject boxToCar = Instantiate(GameManager.GM.prefabBoxToCar, GameManager.GM.parentForSpawnBoxToCar);
+        boxToCar.GetComponent<BoxMoveToCar>().rightMoveEnableBox = false;
+        boxToCar.GetComponent<BoxMoveToCar>().imageCoin.sprite = coinsSprite;
+        boxToCar.GetComponent<BoxMoveToCar>().textIncome.text = "+" + NumberSystem.Output(profit);
+        boxToCar.transform.localPosition = new Vector2(110, -50);
 
         currentPercent = 0;
         ChangeBarProfit(0);

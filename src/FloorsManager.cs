@@ -10,12 +10,12 @@ public class FloorsManager : MonoBehaviour
         In = this;
     }
 
-    public void ShowVideo(InicCostEmptyFloor icef)
+    public void ShowVideo(InicCostEmptyFloor emptyFloor)
     {
-        print("Show video " + icef.name);
+        print("Show video " + emptyFloor.name);
         // Only one floor can be pending. OnVideoWatched credits whichever floor was passed last
         // and requires a prior call.
-        currentInicCostEmptyFloor = icef;
+        currentInicCostEmptyFloor = emptyFloor;
         AdsManager.In.ShowRewardedVideo(VideoType.UnlockFloor);
     }
 

@@ -40,17 +40,17 @@ public class InicCostEmptyFloor : MonoBehaviour
             FinishByFloorOperation();
         }
 
-        var button = buttonByAdsFloor.GetComponent<Image>();
+        var buttonImage = buttonByAdsFloor.GetComponent<Image>();
 
-        if(button != null)
+        if(buttonImage != null)
         {
             if (!Adunion4Unity.Instance.IsVideoReadyPlay())
             {
-                button.color = new Color(0.35f, 0.35f, 0.35f, 1);
+                buttonImage.color = new Color(0.35f, 0.35f, 0.35f, 1);
             }
             else
             {
-                button.color = new Color(1, 1, 1, 1);
+                buttonImage.color = new Color(1, 1, 1, 1);
             }
             
         }

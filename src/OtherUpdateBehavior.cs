@@ -21,10 +21,10 @@ public class OtherUpdateBehavior : MonoBehaviour, IPointerDownHandler, IPointerU
 
     public void BoostWorkers()
     {
-        WorkerMachineryBehavior wmb = GetComponent<WorkerMachineryBehavior>();
-        for(int i = 0; i < wmb.workers.Count; i++)
+        WorkerMachineryBehavior machinery = GetComponent<WorkerMachineryBehavior>();
+        for(int i = 0; i < machinery.workers.Count; i++)
         {
-            wmb.workers[i].GetComponent<WorkerBehavior>().UpSpeed();
+            machinery.workers[i].GetComponent<WorkerBehavior>().UpSpeed();
         }
     }
 

@@ -18,21 +18,21 @@ public class Share : MonoBehaviour
 
     public void OpenSharePanelWithDelay()
     {
-        StartCoroutine(TakeSSAndShare());
+        StartCoroutine(TakeScreenshotAndShare());
     }
 
-    private IEnumerator TakeSSAndShare()
+    private IEnumerator TakeScreenshotAndShare()
     {
         // ReadPixels needs the finished frame, so capture waits until rendering ends.
         yield return new WaitForEndOfFrame();
 
         // RGB24 drops alpha. The texture is destroyed once its PNG is written.
-        Texture2D ss = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-        ss.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-        ss.Apply();
+        Texture2D screenshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        screenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        screenshot.Apply();
         string filePath = Path.Combine(Application.persistentDataPath, "screenshot.png");
-        File.WriteAllBytes(filePath, ss.EncodeToPNG());
-        Destroy(ss);
+        File.WriteAllBytes(filePath, screenshot.EncodeToPNG());
+        Destroy(screenshot);
         Invoke("OpenSharePanel", 1f);
     }
 

@@ -20,8 +20,8 @@ public class SoundManager : MonoBehaviour {
     /// One-shot playback lets overlapping sounds mix instead of cutting each other off. A Sounds
     /// value without a case plays nothing.
     /// </summary>
-    public void PlaySound (Sounds s) {
-        switch(s) {
+    public void PlaySound (Sounds sound) {
+        switch(sound) {
             case Sounds.OpenPanel:
              _audioSource.PlayOneShot (OpenPanel);
             break;

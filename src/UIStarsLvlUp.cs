@@ -28,19 +28,19 @@ public class UIStarsLvlUp : MonoBehaviour
         middleStarLvl.text = (currentLvl).ToString();
         rightStarLvl.text = (currentLvl + 1).ToString();
 
-        fillBarStars.DOFillAmount(0.5f, 0.7f).OnComplete(Finish);
+        fillBarStars.DOFillAmount(0.5f, 0.7f).OnComplete(OnBarFilled);
     }
 
-    void Finish()
+    void OnBarFilled()
     {
-        animatedStar.transform.DOPunchScale(Vector3.one * 1.5f, 0.6f, 0).OnComplete(Finish2);
+        animatedStar.transform.DOPunchScale(Vector3.one * 1.5f, 0.6f, 0).OnComplete(OnStarPunched);
     }
-    void Finish2()
+    void OnStarPunched()
     {
         animatedTextReward.enabled = true;
-        GameAnims.lerpTextLabel(uiGetBonusCoins.freeButton, 0, uiGetBonusCoins.freeCoins, 1f, Finish3);
+        GameAnims.lerpTextLabel(uiGetBonusCoins.freeButton, 0, uiGetBonusCoins.freeCoins, 1f, OnRewardCounted);
     }
-    void Finish3()
+    void OnRewardCounted()
     {
         buttonCollect.SetActive(true);
         buttonAdsCollect.SetActive(true);

@@ -43,9 +43,9 @@ public class UITimeBehaviorBoost : MonoBehaviour
         }
         barTime.fillAmount = (float)totalSecons / maxTime;
         int hours = totalSecons / 3600;
-        int tmpSecs = totalSecons % 3600;
-        int minutes = tmpSecs / 60;
-        int secs = tmpSecs % 60;
+        int secondsLeft = totalSecons % 3600;
+        int minutes = secondsLeft / 60;
+        int secs = secondsLeft % 60;
         timeText.text = hours + "h:" + minutes + "m:" + secs + "s";
     }
 

@@ -34,7 +34,7 @@ public class UIUpdateBehavior : MonoBehaviour
     public Text prestigeText;
     public Text prestigeMultiplierText;
     public GameObject imageAvailableUpgrade;
-    protected SpriteState st = new SpriteState();
+    protected SpriteState spriteState = new SpriteState();
 
     public Quests.FloorQuest floorQuest;
     public UpgradeCarHelper upgradeCarHelper;
@@ -183,24 +183,24 @@ public class UIUpdateBehavior : MonoBehaviour
         if (GameManager.GM.coins < currentCostUpdate || cost.text == "MAX")
         {
             updateButton.GetComponent<Image>().sprite = GameManager.GM.notCoinsSpriteHudUpgrade;
-            st.pressedSprite = GameManager.GM.pressedNotCoinsSpriteHudUpgrade;
-            updateButton.spriteState = st;
+            spriteState.pressedSprite = GameManager.GM.pressedNotCoinsSpriteHudUpgrade;
+            updateButton.spriteState = spriteState;
             imageAvailableUpgrade.SetActive(false);
 
             return;
         }
 
         updateButton.GetComponent<Image>().sprite = GameManager.GM.basicSpriteHudUpgrade;
-        st.pressedSprite = GameManager.GM.basicPressedSpriteHudUpgrade;
-        updateButton.spriteState = st;
+        spriteState.pressedSprite = GameManager.GM.basicPressedSpriteHudUpgrade;
+        updateButton.spriteState = spriteState;
         imageAvailableUpgrade.SetActive(true);
     }
 
     void ChangeButtonAvailablePrestige()
     {
         updateButton.GetComponent<Image>().sprite = GameManager.GM.prestigeSpriteHudUpgrade;
-        st.pressedSprite = GameManager.GM.pressedPrestigeSpriteHudUpgrade;
-        updateButton.spriteState = st;
+        spriteState.pressedSprite = GameManager.GM.pressedPrestigeSpriteHudUpgrade;
+        updateButton.spriteState = spriteState;
         imageAvailableUpgrade.SetActive(false);
     }
 

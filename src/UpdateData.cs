@@ -74,7 +74,7 @@ public class UpdateData : MonoBehaviour
 
     #endregion
 
-    protected SpriteState st = new SpriteState();
+    protected SpriteState spriteState = new SpriteState();
 
     private void BasicInit()
     {
@@ -189,10 +189,10 @@ public class UpdateData : MonoBehaviour
         // Extra final entry, one past the 100 levels.
         amountSpawntWorkers.Add(15);
         
-        Update[] updatesAAFFF = new Update[GameManager.GM.currentAmountFloors];
+        Update[] floorUpdates = new Update[GameManager.GM.currentAmountFloors];
         for(int i = 0; i < GameManager.GM.currentAmountFloors; i++)
         {
-            updatesAAFFF[i] = new Update()
+            floorUpdates[i] = new Update()
             {
                 indexUpdate = i,
                 currentUpdate = 0,
@@ -202,7 +202,7 @@ public class UpdateData : MonoBehaviour
                 prestige = PlayerPrefs.GetInt("Prestige" + i),
                 button = GlowWorkers[i]
             };
-            updates.Add("FLOOR" + i, updatesAAFFF[i]);
+            updates.Add("FLOOR" + i, floorUpdates[i]);
             GlowWorkers[i].name = "FLOOR" + i;
         }
 
@@ -306,16 +306,16 @@ public class UpdateData : MonoBehaviour
                 }
 
                 updates[key].button.GetComponent<Image>().sprite = GameManager.GM.basicSpriteHudUpgrade;
-                st.pressedSprite = GameManager.GM.basicPressedSpriteHudUpgrade;
-                updates[key].button.spriteState = st;
+                spriteState.pressedSprite = GameManager.GM.basicPressedSpriteHudUpgrade;
+                updates[key].button.spriteState = spriteState;
                 updates[key].button.GetComponent<UIUpdateBehavior>().imageAvailableUpgrade.SetActive(true);
                 continue;
             }
             
             // non active button upgrades
             updates[key].button.GetComponent<Image>().sprite = GameManager.GM.notCoinsSpriteHudUpgrade;
-            st.pressedSprite = GameManager.GM.pressedNotCoinsSpriteHudUpgrade;
-            updates[key].button.spriteState = st;
+            spriteState.pressedSprite = GameManager.GM.pressedNotCoinsSpriteHudUpgrade;
+            updates[key].button.spriteState = spriteState;
                 updates[key].button.GetComponent<UIUpdateBehavior>().imageAvailableUpgrade.SetActive(false);
 
         }

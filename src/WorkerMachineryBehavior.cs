@@ -45,10 +45,10 @@ public class WorkerMachineryBehavior : MonoBehaviour
 			SpawnWorker();
 		}
         // Higher workers get lower sibling indices and draw first, so lower workers overlap them.
-        IOrderedEnumerable<Transform> sortedPlayers = from i in workers orderby i.position.y descending select i;
+        IOrderedEnumerable<Transform> sortedWorkers = from i in workers orderby i.position.y descending select i;
         for(int i = 0; i < workers.Count; i++)
         {
-            sortedPlayers.ElementAt(i).SetSiblingIndex(i);
+            sortedWorkers.ElementAt(i).SetSiblingIndex(i);
         }
     }
 

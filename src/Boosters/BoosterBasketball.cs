@@ -30,10 +30,10 @@ namespace Boosters
 			// Only the first openFloors entries of workersMachinery change. Workers added later
 			// are handled by FixInitBoostersForNewWorkers.
 			for (int i = 0; i < GameManager.GM.openFloors; i++) {
-				WorkerMachineryBehavior worker =
+				WorkerMachineryBehavior machinery =
 					SaveManager.SM.workersMachinery [i].GetComponent<WorkerMachineryBehavior> ();
-				for (int j = 0; j < worker.workers.Count; j++)
-					worker.workers [j].GetComponent<Animator> ().SetLayerWeight (1, 1f);
+				for (int j = 0; j < machinery.workers.Count; j++)
+					machinery.workers [j].GetComponent<Animator> ().SetLayerWeight (1, 1f);
 			}
 			AnalyticsManager.In.SendEvent(AnalyticsEvent.BasketballBooster_VideoWatched);
 		}
@@ -50,10 +50,10 @@ namespace Boosters
 			GameManager.GM.profitBoost = 1F;
 			StatisticsScreen.In.ChangeProfit (1);
 			for (int i = 0; i < GameManager.GM.openFloors; i++) {
-				WorkerMachineryBehavior worker =
+				WorkerMachineryBehavior machinery =
 					SaveManager.SM.workersMachinery [i].GetComponent<WorkerMachineryBehavior> ();
-				for (int j = 0; j < worker.workers.Count; j++)
-					worker.workers [j].GetComponent<Animator> ().SetLayerWeight (1, 0f);
+				for (int j = 0; j < machinery.workers.Count; j++)
+					machinery.workers [j].GetComponent<Animator> ().SetLayerWeight (1, 0f);
 			}
 		}
 	}

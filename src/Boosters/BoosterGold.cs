@@ -27,18 +27,18 @@ namespace Boosters
 			StatisticsScreen.In.ChangeProfit (2);
 			StatisticsScreen.In.ChangeSpeedWorkers (100);
 			for (int i = 0; i < GameManager.GM.openFloors; i++) {
-				WorkerMachineryBehavior worker =
+				WorkerMachineryBehavior machinery =
 					SaveManager.SM.workersMachinery [i].GetComponent<WorkerMachineryBehavior> ();
-				for (int j = 0; j < worker.workers.Count; j++) {
-					WorkerBehavior worker_ = worker.workers [j].GetComponent<WorkerBehavior> ();
+				for (int j = 0; j < machinery.workers.Count; j++) {
+					WorkerBehavior worker = machinery.workers [j].GetComponent<WorkerBehavior> ();
 
 					// Matching is by index, so GoldProducts[i] must be the gold version of
 					// UpdateData.UD.products[i]. A sprite not found in the list is left unchanged.
 					int index = UpdateData.UD.products.FindIndex (x => x
-					== worker_.product.GetComponent<Image> ().sprite);
+					== worker.product.GetComponent<Image> ().sprite);
 					if (index != -1) {
-						worker_.spriteProduct = GameManager.GM.GoldProducts [index];
-						worker_.product.GetComponent<Image> ().sprite = GameManager.GM.GoldProducts [index];
+						worker.spriteProduct = GameManager.GM.GoldProducts [index];
+						worker.product.GetComponent<Image> ().sprite = GameManager.GM.GoldProducts [index];
 					}
 				}
 			}
@@ -57,18 +57,18 @@ namespace Boosters
 			StatisticsScreen.In.ChangeProfit (1);
 			StatisticsScreen.In.ChangeSpeedWorkers (-100);
 			for (int i = 0; i < GameManager.GM.openFloors; i++) {
-				WorkerMachineryBehavior worker =
+				WorkerMachineryBehavior machinery =
 					SaveManager.SM.workersMachinery [i].GetComponent<WorkerMachineryBehavior> ();
-				for (int j = 0; j < worker.workers.Count; j++) {
-					WorkerBehavior worker_ = worker.workers [j].GetComponent<WorkerBehavior> ();
+				for (int j = 0; j < machinery.workers.Count; j++) {
+					WorkerBehavior worker = machinery.workers [j].GetComponent<WorkerBehavior> ();
 
 					// The reverse lookup restores the normal sprite at the same index. A sprite
 					// not in GoldProducts stays as it is.
 					int index = GameManager.GM.GoldProducts.FindIndex (x => x
-						== worker_.product.GetComponent<Image> ().sprite);
+						== worker.product.GetComponent<Image> ().sprite);
 					if (index != -1) {
-						worker_.spriteProduct = UpdateData.UD.products [index];
-						worker_.product.GetComponent<Image> ().sprite = UpdateData.UD.products [index];
+						worker.spriteProduct = UpdateData.UD.products [index];
+						worker.product.GetComponent<Image> ().sprite = UpdateData.UD.products [index];
 					}
 				}
 			}

@@ -26,19 +26,19 @@ namespace Boosters
 			GameManager.GM.UseBoosterMonster = true;
 			StatisticsScreen.In.ChangeProfit (2);
 			for (int i = 0; i < GameManager.GM.openFloors; i++) {
-				WorkerMachineryBehavior worker =
+				WorkerMachineryBehavior machinery =
 					SaveManager.SM.workersMachinery [i].GetComponent<WorkerMachineryBehavior> ();
-				for (int j = 0; j < worker.workers.Count; j++) {
-					worker.workers [j].GetComponent<Animator> ().SetLayerWeight (2, 1f);
+				for (int j = 0; j < machinery.workers.Count; j++) {
+					machinery.workers [j].GetComponent<Animator> ().SetLayerWeight (2, 1f);
 					// FixInitBoostersForNewWorkers uses the same offset, and ending restores
 					// (-12.8, 34.6), so these pairs must change together.
-					worker.workers [j].GetComponent<WorkerBehavior> ().product.transform.localPosition
+					machinery.workers [j].GetComponent<WorkerBehavior> ().product.transform.localPosition
 						= new Vector2 (-26.8f, 69.7f);
 
 					// productForMonster is enabled only for left-side workers, but ending disables
 					// it for all.
-					if (worker.workers [j].GetComponent<WorkerBehavior> ().left)
-						worker.workers [j].GetComponent<WorkerBehavior> ().productForMonster.enabled = true;
+					if (machinery.workers [j].GetComponent<WorkerBehavior> ().left)
+						machinery.workers [j].GetComponent<WorkerBehavior> ().productForMonster.enabled = true;
 				}
 			}
 			AnalyticsManager.In.SendEvent(AnalyticsEvent.MonsterBooster_VideoWatched);
@@ -52,13 +52,13 @@ namespace Boosters
 			GameManager.GM.UseBoosterMonster = false;
 			StatisticsScreen.In.ChangeProfit (1);
 			for (int i = 0; i < GameManager.GM.openFloors; i++) {
-				WorkerMachineryBehavior worker =
+				WorkerMachineryBehavior machinery =
 					SaveManager.SM.workersMachinery [i].GetComponent<WorkerMachineryBehavior> ();
-				for (int j = 0; j < worker.workers.Count; j++) {
-					worker.workers [j].GetComponent<Animator> ().SetLayerWeight (2, 0f);
+				for (int j = 0; j < machinery.workers.Count; j++) {
+					machinery.workers [j].GetComponent<Animator> ().SetLayerWeight (2, 0f);
 
-					worker.workers [j].GetComponent<WorkerBehavior> ().productForMonster.enabled = false;
-					worker.workers [j].GetComponent<WorkerBehavior> ().product.transform.localPosition
+					machinery.workers [j].GetComponent<WorkerBehavior> ().productForMonster.enabled = false;
+					machinery.workers [j].GetComponent<WorkerBehavior> ().product.transform.localPosition
 						= new Vector2 (-12.8F, 34.6F);
 				}
 			}

@@ -40,12 +40,12 @@ public class ABTest
 					int cohortsCount = abTests.Count;
 					debugText.text += "\ncohorts count: " + cohortsCount;
 					List<float> cohortWeights = new List<float> ();
-					var temp = 0f;
+					var weightsSum = 0f;
 					// Weights 30, 50 and 20 give the running bounds 30, 80 and 100; each bound
 					// closes the slot of its cohort.
 					for (int i = 0; i < cohortsCount; i++) { //составляем масштабную когортную линию значений, где каждое число явлется границей выбора определёной группы	
-						cohortWeights.Add (abTests [i].CohortWeight + temp);
-						temp += abTests [i].CohortWeight;
+						cohortWeights.Add (abTests [i].CohortWeight + weightsSum);
+						weightsSum += abTests [i].CohortWeight;
 					}
 					// The draw is scaled to 0..100, so the weights should sum to 100; if they sum
 					// to less, a draw past the last bound matches no cohort and currentCohort

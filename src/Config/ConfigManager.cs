@@ -93,20 +93,20 @@ namespace Config{
 							abTest.CohortWeight = float.Parse (cohortWeightInString);
 						}
 
-					Dictionary<string,string> tempDic = new Dictionary<string,string>();
+					Dictionary<string,string> values = new Dictionary<string,string>();
 					if (jsonData ["ABTests"] [i]["values"].Keys.Contains ("interstitials_frequency")) {
-						tempDic.Add ("interstitials_frequency", (jsonData ["ABTests"] [i] ["values"]["interstitials_frequency"]).ToString());
+						values.Add ("interstitials_frequency", (jsonData ["ABTests"] [i] ["values"]["interstitials_frequency"]).ToString());
 					}
 					if (jsonData ["ABTests"] [i]["values"].Keys.Contains ("interstitials_first_time_delay")) {
-						tempDic.Add ("interstitials_first_time_delay", (jsonData ["ABTests"] [i] ["values"]["interstitials_first_time_delay"]).ToString());
+						values.Add ("interstitials_first_time_delay", (jsonData ["ABTests"] [i] ["values"]["interstitials_first_time_delay"]).ToString());
 					}
 					if (jsonData ["ABTests"] [i]["values"].Keys.Contains ("interstitials_first_level_up")) {
-						tempDic.Add ("interstitials_first_level_up", (jsonData ["ABTests"] [i] ["values"]["interstitials_first_level_up"]).ToString());
+						values.Add ("interstitials_first_level_up", (jsonData ["ABTests"] [i] ["values"]["interstitials_first_level_up"]).ToString());
 					}
 					if (jsonData ["ABTests"] [i]["values"].Keys.Contains ("choose_item_panel_PRO_enabled")) {
-						tempDic.Add ("choose_item_panel_PRO_enabled", (jsonData ["ABTests"] [i] ["values"]["choose_item_panel_PRO_enabled"]).ToString());
+						values.Add ("choose_item_panel_PRO_enabled", (jsonData ["ABTests"] [i] ["values"]["choose_item_panel_PRO_enabled"]).ToString());
 					}
-					abTest.Paramethers = tempDic;
+					abTest.Paramethers = values;
 					Config.aBTests.Add (abTest);
 					}
 				}
