@@ -60,15 +60,15 @@ public class Tutorial : MonoBehaviour {
 
 	private void CheckStateGameDependTutorial() {
 
-        if (currentStep != 0)
+        if (currentStep != Tutorial.Step.Welcome)
             Time.timeScale = 1;
 
         // Only these steps show themselves on entry. Others need an explicit LaunchStep call.
-        if (currentStep == 0 || currentStep == Tutorial.Step.WaitWorkerThrowFirstItem || currentStep == Tutorial.Step.ClickWorker)
+        if (currentStep == Tutorial.Step.Welcome || currentStep == Tutorial.Step.WaitWorkerThrowFirstItem || currentStep == Tutorial.Step.ClickWorker)
             LaunchStep();
 
         // Scrolling unlocks from AvailableUpgradeTruck (6) onward.
-        openScroll = (int)currentStep > 5;
+        openScroll = currentStep > Tutorial.Step.AvailableUpgradeFloor;
         scrollGame.enabled = openScroll;
         arrowsButtonsScroll.SetActive(openScroll);
     }
