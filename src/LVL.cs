@@ -21,7 +21,7 @@ public class Lvl : MonoBehaviour
     public GameObject panelBonusLvlUp;
 
     private Sprite basicSprite;
-    private int additionalNumber;
+    private int lastFifthIndex;
 
     public Sprite ImageActiveUpLvl;
     public Sprite ImageInActiveUpLvl;
@@ -44,11 +44,11 @@ public class Lvl : MonoBehaviour
             {
                 if(i % 5 == 0)
                 {
-                    additionalNumber = i;
+                    lastFifthIndex = i;
                     bonusCoins.Add(bonusCoins[i-1]* 2 + 80f*Mathf.Pow(10,i/5));
                 }
                 else
-                    bonusCoins.Add(bonusCoins[i-1] + bonusCoins[additionalNumber] + 160*(i%5)*Mathf.Pow(10, i/5));
+                    bonusCoins.Add(bonusCoins[i-1] + bonusCoins[lastFifthIndex] + 160*(i%5)*Mathf.Pow(10, i/5));
             }
             expUpLvl.Add(multiplierExp);
             // Exp needed grows 1.8× per level: 200, 360, 648…

@@ -90,18 +90,18 @@ public class SaveManager : MonoBehaviour {
     /// Works out the time away since QuitTime and carries over the saved boost seconds.
     /// </summary>
     void SetupOfflineEarnings() {
-        string StartTime = PlayerPrefs.GetString("QuitTime");
+        string savedQuitTime = PlayerPrefs.GetString("QuitTime");
 
         // With no saved quit time, the current time is used, so the time away is about zero.
-        if(StartTime == string.Empty) {
-            StartTime = DateTime.Now.ToBinary().ToString();
+        if(savedQuitTime == string.Empty) {
+            savedQuitTime = DateTime.Now.ToBinary().ToString();
         }
 
-        long last_time;
-        long.TryParse(StartTime, out last_time);
-        DateTime TimeCopy = DateTime.FromBinary(last_time);
+        long binaryQuitTime;
+        long.TryParse(savedQuitTime, out binaryQuitTime);
+        DateTime quitTime = DateTime.FromBinary(binaryQuitTime);
 
-        timeDifference = DateTime.Now - TimeCopy;
+        timeDifference = DateTime.Now - quitTime;
         TimeBoostOffline.In.timeDifference = timeDifference;
 
         TimeBoostOffline.closedSeconds = PlayerPrefs.GetInt("TimeBoostOffline");
