@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 3–7: workers produce, speed-ups, the truck's delivery, upgrades, level up.</summary>
+/// <summary>Workers produce, speed-ups, the truck's delivery, upgrades, level up.</summary>
 public class ProductionTests : GameTest
 {
     const string Floor0 = "Canvas/Floors/Floor0/FLOOR0";
